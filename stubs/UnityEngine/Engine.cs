@@ -17,7 +17,7 @@ namespace UnityEngine
 		static bool loading;
 		static int? pendingLevel;
 		internal static int loadedLevel;
-		public static bool QuitRequested { get; internal set; }
+		public static bool QuitRequested { get; set; }
 
 		/// <summary>The live objects, in the order they were made.</summary>
 		public static IEnumerable<GameObject> Objects

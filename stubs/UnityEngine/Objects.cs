@@ -74,6 +74,11 @@ namespace UnityEngine
 			return components.OfType<T>().FirstOrDefault();
 		}
 
+		public Component GetComponent(Type type)
+		{
+			return components.FirstOrDefault(type.IsInstanceOfType);
+		}
+
 		public T[] GetComponentsInChildren<T>() where T : class
 		{
 			var found = new List<T>();
