@@ -135,11 +135,12 @@ public static class Program
 		foreach (GameObject o in shown)
 		{
 			Transform parent = o.transform.parent;
-			if (o.GetComponent<BoxCollider>() == null && parent != null && parent.gameObject.GetComponent<BoxCollider>() != null && shown.Contains(parent.gameObject))
+			if (o.GetComponent<BoxCollider>() == null && o.GetComponent<tk2dTextMesh>() != null && parent != null && parent.gameObject.GetComponent<BoxCollider>() != null && shown.Contains(parent.gameObject))
 				continue;
 			lastLook.Add(camera.WorldToScreenPoint(o.transform.position));
 			string line = lastLook.Count + ". " + o.name + (o.tag != "Untagged" ? " [" + o.tag + "]" : "") + " at " + o.transform.position;
-			foreach (tk2dTextMesh text in o.GetComponentsInChildren<tk2dTextMesh>().Where(t => t.shownText != ""))
+			IEnumerable<tk2dTextMesh> texts = o.GetComponent<BoxCollider>() != null ? o.GetComponentsInChildren<tk2dTextMesh>() : new[] { o.GetComponent<tk2dTextMesh>() };
+			foreach (tk2dTextMesh text in texts.Where(t => t != null && t.shownText != ""))
 				line += " \"" + text.shownText.Replace("\n", " ") + "\"" + Colour(text.color);
 			tk2dSprite sprite = o.GetComponent<tk2dSprite>();
 			if (sprite != null)

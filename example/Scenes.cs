@@ -120,8 +120,8 @@ static class Scenes
 	{
 		Common();
 		Make("background", 0, 0, 50).AddComponent<Renderer>();
-		Sprite("parteIzquierda", -440, 0, 1);
-		Sprite("parteDerecha", 440, 0, 1);
+		Sprite("parteIzquierda", -380, 0, 1);
+		Sprite("parteDerecha", 380, 0, 1);
 		Make("padreCartas", 0, 0);
 		var slots = new Transform[22];
 		for (int i = 0; i < 22; i++)

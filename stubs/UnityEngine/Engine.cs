@@ -27,7 +27,8 @@ namespace UnityEngine
 
 		public static void AddScene(string name, Action setUp)
 		{
-			buildList.Add(new KeyValuePair<string, Action>(name, setUp));
+			if (SceneIndex(name) < 0)
+				buildList.Add(new KeyValuePair<string, Action>(name, setUp));
 		}
 
 		internal static int SceneIndex(string name)
@@ -183,7 +184,7 @@ namespace UnityEngine
 			}
 			c.waitingFor = c.routine.Current;
 			if (c.waitingFor is WaitForSeconds wait)
-				c.resumeAt = Time.time + wait.seconds - FrameTime / 2;
+				c.resumeAt = Time.time + wait.seconds - 0.001f;
 		}
 
 		internal static void DestroyObject(GameObject go)
