@@ -18,7 +18,6 @@ namespace Prime31
 	public static class AdMob
 	{
 		public static event Action<string> failedToReceiveAdEvent;
-		public static bool bannerShown { get; private set; }
 
 		public static void setTestDevices(string[] testDevices)
 		{
@@ -27,14 +26,12 @@ namespace Prime31
 
 		public static void createBanner(string phoneAdUnitId, string tabletAdUnitId, AdMobBanner type, AdMobLocation placement)
 		{
-			bannerShown = true;
 			Debug.Log("[AdMob] banner shown: " + type + " at " + placement);
 			Engine.NextFrame(() => failedToReceiveAdEvent?.Invoke("no ad network answers here"));
 		}
 
 		public static void destroyBanner()
 		{
-			bannerShown = false;
 			Debug.Log("[AdMob] banner removed");
 		}
 	}
