@@ -251,8 +251,6 @@ namespace UnityEngine
 					object value = f.GetValue(from);
 					if (value != null && map.TryGetValue(value, out object mapped))
 						value = mapped;
-					else if (value is Material m)
-						value = new Material { mainTexture = m.mainTexture };
 					f.SetValue(to, value);
 				}
 			}

@@ -121,16 +121,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } }
 
-		public T GetComponent<T>() where T : class
-		{
-			return gameObject.GetComponent<T>();
-		}
-
-		public T[] GetComponentsInChildren<T>() where T : class
-		{
-			return gameObject.GetComponentsInChildren<T>();
-		}
-
 		/// <summary>Calls the named method on every behaviour of this object; an IEnumerator result runs as a coroutine.</summary>
 		public void SendMessage(string methodName)
 		{
