@@ -170,7 +170,7 @@ public class GameTests
 		Assert.Null(GameObject.Find("graficoNewRecord"));
 		string heard = Run("wait 93.5");
 		Assert.Contains("sound: sndReloj05Segs", heard);
-		Assert.NotEqual(1f, GameObject.Find("reloj").transform.localScale.x);
+		Assert.NotNull(GameObject.Find("reloj").GetComponent<iTween>());
 		heard = Run("wait 8");
 		Assert.Contains("sound: sndAlarma", heard);
 		Assert.Equal("0", Shown("txtTiempo"));
