@@ -172,7 +172,8 @@ static class Scenes
 		Common();
 		Text("textoTutorial", "", 0, 220, -41, Sprite("cuadroTexto", 0, 220, -40));
 		Sprite("manoClick", 0, -150, -46, Sprite("mano", 0, -150, -45)).SetActive(false);
-		Button("Tag_BotonAdelante", 4000, 4000, -43, null, "botonAdelante", 90, 90).AddComponent<tk2dSprite>();
+		GameObject forward = Sprite("botonAdelante", 4000, 4000, -43);
+		forward.AddComponent<BoxCollider>().size = new Vector3(90, 90, 1);
 		Text("pre11Puntos", "+11", Parked.x, Parked.y);
 		Text("pre100Puntos", "+100", Parked.x, Parked.y);
 		for (int i = 1; i <= 3; i++)
