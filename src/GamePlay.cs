@@ -102,7 +102,7 @@ public class GamePlay : MonoBehaviour
 	void Update () 
 	{
 		// menu
-		if(Input.GetKeyDown(KeyCode.Escape))
+		if(Input.GetKeyDown(KeyCode.Escape) && puedoPulsar)
 		{
 			if(generalVars.sonidoOn)
 			{
@@ -539,7 +539,7 @@ public class GamePlay : MonoBehaviour
 		
 		// This runs after a clear, so a cleared reserve card is replaced from the deck straight
 		// away.
-		if(loadLevel.libreComodin)
+		if(loadLevel.libreComodin && loadLevel.listaBaraja.Count > 0)
 		{
 			if(generalVars.sonidoOn)
 			{

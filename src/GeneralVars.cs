@@ -214,7 +214,7 @@ public class GeneralVars : MonoBehaviour
         WWW xmlData = new WWW("http://www.studio.example/marketing/marketing+11_Android.xml");
         yield return xmlData;
         
-        if (xmlData.error != "null")
+        if (xmlData.error == null)
         {
             try 
             { 
@@ -259,7 +259,9 @@ public class GeneralVars : MonoBehaviour
                 Debug.Log(e); 
             } 
         }
+        else
+            Debug.Log(xmlData.error);
         
-        adInfoLoaded = true;
+        adInfoLoaded = adId != null;
     }
 }

@@ -124,7 +124,7 @@ public class LoadLevel : MonoBehaviour
     public void Empezar()
     {
         CrearCartas ();
-        listaBaraja = listaTodasCartas;
+        listaBaraja = new List<Carta> (listaTodasCartas);
         listaBaraja = DesordenarCartas (listaBaraja);
         StartCoroutine (Repartir ());
         ReiniciarTiempo ();

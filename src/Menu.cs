@@ -511,7 +511,7 @@ public class Menu : MonoBehaviour
 		if(generalVars.premiumOn) //en este if solo entra cuando has conseguido premium ya sea comprandolo o metiéndote el trampas
 		{
 			//Ponemos los botones mas arriba si estan los adMob ya que de lo contrario estarán pegados a la parte de abajo
-			botonesIzquierda.transform.position = new Vector3(botonesIzquierda.transform.position.x,botonesIzquierda.transform.position.y - 40f,botonesDerecha.transform.position.z);
+			botonesIzquierda.transform.position = new Vector3(botonesIzquierda.transform.position.x,botonesIzquierda.transform.position.y - 40f,botonesIzquierda.transform.position.z);
 			botonesDerecha.transform.position = new Vector3(botonesDerecha.transform.position.x,botonesDerecha.transform.position.y - 40f,botonesDerecha.transform.position.z);
 		}
 		if(ratioScreen>=1.4f && ratioScreen <= 1.599f) //1.5f

@@ -206,7 +206,7 @@ public class GameTests
 		Assert.Equal("000000", Shown("txtPuntos"));
 		Run("wait 4");
 		Clear(1);
-		Run("tap Tag_BotonEndGame", "wait 2", "tap Tag_BotonMenu", "wait 1");
+		Run("tap Tag_BotonEndGame", "wait 2", "back", "tap Tag_BotonMenu", "wait 1");
 		Assert.Equal(111, Settings.puntuacionTotal);
 		Assert.Equal(111, PlayerPrefs.GetInt("PuntuacionTotal"));
 		Assert.Equal(11, PlayerPrefs.GetInt("PuntuacionRecord"));

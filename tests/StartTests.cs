@@ -103,12 +103,18 @@ public class StartTests
 	}
 
 	[Fact]
-	public void MissingMarketingFileIsLoggedAndTheGameGoesOn()
+	public void MissingOrUnreadableMarketingFileIsLoggedAndTheGameGoesOn()
 	{
 		using var p = new Player("Menu");
 		p.Do("wait 3.5");
-		Assert.Contains("Exception", p.Output);
+		Assert.Contains("Connection refused", p.Output);
 		Assert.DoesNotContain("dialog", p.Look());
 		Assert.Contains("sound: sonidoClick", p.Do("tap Tag_BotonOptions"));
+		using TcpListener server = Serve("not a marketing file");
+		using var unreadable = new Player("Menu", null, "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port);
+		unreadable.Do("wait 3.5");
+		Assert.Contains("XmlException", unreadable.Output);
+		Assert.DoesNotContain("dialog", unreadable.Look());
+		Assert.DoesNotContain("adID", File.ReadAllText(unreadable.Prefs));
 	}
 }
