@@ -445,7 +445,7 @@ public class GamePlay : MonoBehaviour
 		while(tiempo > 0.0f)
 		{
 			gra.color = new Color(1,1,1,tiempo);
-			tiempo += -Time.deltaTime;
+			tiempo -= Time.deltaTime;
 			gra.Commit();
 			yield return null;
 		}
@@ -926,7 +926,7 @@ public class GamePlay : MonoBehaviour
 	{
 		iTween.MoveTo(c.grafico.gameObject, iTween.Hash("x",0,"y",0,"z", posicionZCartasRecogidas,"time",0.5f,"easetype",iTween.EaseType.easeOutCubic));
 		iTween.MoveTo(c.grafico.gameObject, iTween.Hash("x",-1500,"time",0.5f,"delay",0.6f,"easetype",iTween.EaseType.easeOutCubic));
-		posicionZCartasRecogidas += -2.0f;
+		posicionZCartasRecogidas -= 2.0f;
 	}
 	
 	

@@ -718,7 +718,7 @@ public class Tutorial : MonoBehaviour {
 		while (tiempo > 0)
 		{
 			gra.color = new Color(1,1,1,tiempo);
-			tiempo = tiempo + -Time.deltaTime;
+			tiempo = tiempo - Time.deltaTime;
 			// Commit is needed after each colour change or the fade does not show on the text
 			// mesh.
 			gra.Commit();
