@@ -661,8 +661,7 @@ public class GamePlay : MonoBehaviour
 		int sumaPuntos = 0;
 		while(sumaPuntos < cuantosPuntos)
 		{
-			int ranNum = Random.Range(50,150);
-            sumaPuntos += ranNum;
+            sumaPuntos += Random.Range(50,150);
             txtCartelFinalWinPuntuacionTotal.text = sumaPuntos.ToString();
             txtCartelFinalWinPuntuacionTotal.Commit();
             if (generalVars.sonidoOn)
@@ -697,9 +696,9 @@ public class GamePlay : MonoBehaviour
 			iTween.MoveTo(loadLevel.cartaComodin.grafico.gameObject, iTween.Hash("x",-1500,"y",0,"time",0.5f,"easetype",iTween.EaseType.easeOutCubic));
 		}
 		
-		Instantiate(FxEstrellasFinal, new Vector3(estrella1.transform.position.x, estrella1.transform.position.y, estrella1.transform.position.z), Quaternion.identity);
-		Instantiate(FxEstrellasFinal, new Vector3(estrella2.transform.position.x, estrella2.transform.position.y, estrella2.transform.position.z), Quaternion.identity);
-		Instantiate(FxEstrellasFinal, new Vector3(estrella3.transform.position.x, estrella3.transform.position.y, estrella3.transform.position.z), Quaternion.identity);
+		Instantiate(FxEstrellasFinal, estrella1.transform.position, Quaternion.identity);
+		Instantiate(FxEstrellasFinal, estrella2.transform.position, Quaternion.identity);
+		Instantiate(FxEstrellasFinal, estrella3.transform.position, Quaternion.identity);
 		
 		StartCoroutine(PonerFondoNegro());
 

@@ -98,9 +98,7 @@ public class GeneralVars : MonoBehaviour
     
     void ComprobarSonido()
     {
-        int aux = PlayerPrefs.GetInt ("Sonido", 1);
-    
-        if (aux == 1)
+        if (PlayerPrefs.GetInt ("Sonido", 1) == 1)
             sonidoOn = true;
         else
             sonidoOn = false;

@@ -46,7 +46,7 @@ public class LoadLevel : MonoBehaviour
     void Start()
     {
         // Guardamos la proporcion de la camara de visualizacion
-        float ratioScreen = ((float)Screen.width / (float)Screen.height);
+        float ratioScreen = (float)Screen.width / Screen.height;
         // Colocamos los objetos del juego segun la proporcion
         ColocarObjetosPorRatio (ratioScreen);
     }

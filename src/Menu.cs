@@ -93,7 +93,7 @@ public class Menu : MonoBehaviour
 		Prime31.PlayGameServices.enableDebugLog( true );
 		Prime31.PlayGameServices.attemptSilentAuthentication();
 		
-		float ratioScreen = (float)Screen.width / (float)Screen.height;
+		float ratioScreen = (float)Screen.width / Screen.height;
 		ColocarObjetosPorRatio(ratioScreen);
 		
 		generalVars.puntuacionTotal = PlayerPrefs.GetInt("PuntuacionTotal",0);

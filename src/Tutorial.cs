@@ -596,8 +596,8 @@ public class Tutorial : MonoBehaviour {
 		
 		//EFECTOS AL SUMAR LOS 100 PUNTOS DE ESTRELLA
 		estrella1.SetActive(true);
-		StartCoroutine(MostrarPuntosEnPantalla(pre100Puntos, new Vector3(estrella1.transform.position.x, estrella1.transform.position.y, estrella1.transform.position.z)));
-		Instantiate(FXExtrella ,new Vector3(estrella1.transform.position.x, estrella1.transform.position.y, estrella1.transform.position.z), Quaternion.identity);
+		StartCoroutine(MostrarPuntosEnPantalla(pre100Puntos, estrella1.transform.position));
+		Instantiate(FXExtrella ,estrella1.transform.position, Quaternion.identity);
 		if (generalVars.sonidoOn) { sonidoEstrella.Play(); }
 		
 		//AUMENTAMOS PUNTUACION EN PANTALLA
