@@ -206,7 +206,7 @@ public class GamePlay : MonoBehaviour
 		pausaActiva = true;
 		puedoPulsar = false;
 		// Passing false stops the level timer; passing true resumes it.
-		loadLevel.PonerTiempoEnPausa(false);
+		loadLevel.PonerTiempoEnMarcha(false);
 		StartCoroutine(PonerFondoNegro());
 		cartelFinalGanar.transform.parent = null;
 		cartelFinalPerder.transform.parent = null;
@@ -243,7 +243,7 @@ public class GamePlay : MonoBehaviour
 		
 		pausaActiva = false;
 		puedoPulsar = true;
-		loadLevel.PonerTiempoEnPausa(true);
+		loadLevel.PonerTiempoEnMarcha(true);
 	}
 	
 	IEnumerator EmpezarExtraRound()
@@ -377,7 +377,7 @@ public class GamePlay : MonoBehaviour
 		ComprobarCartasClickables();
 		txtCartasRestantes.text = loadLevel.listaBaraja.Count.ToString();
 		txtCartasRestantes.Commit();
-		loadLevel.PonerTiempoEnPausa(true);
+		loadLevel.PonerTiempoEnMarcha(true);
 		puedoPulsar = true;
 	}
 	
@@ -682,7 +682,7 @@ public class GamePlay : MonoBehaviour
 	IEnumerator HasGanado()
 	{
 		puedoPulsar = false;
-		loadLevel.PonerTiempoEnPausa(false);
+		loadLevel.PonerTiempoEnMarcha(false);
 		yield return new WaitForSeconds(0.5f);
 		
 		if(!generalVars.premiumOn)
@@ -736,7 +736,7 @@ public class GamePlay : MonoBehaviour
 	IEnumerator HasPerdido()
 	{
 		puedoPulsar = false;
-		loadLevel.PonerTiempoEnPausa(false);
+		loadLevel.PonerTiempoEnMarcha(false);
 		yield return new WaitForSeconds(0.5f);
 		
 		if(!generalVars.premiumOn)

@@ -34,7 +34,7 @@ public class LoadLevel : MonoBehaviour
     #region Privadas
     private GameObject objDontDestroy;
     private GeneralVars generalVars;
-    private bool animacionReloPuesta;
+    private bool animacionRelojPuesta;
     #endregion
     
     void Awake()
@@ -65,9 +65,9 @@ public class LoadLevel : MonoBehaviour
             }
             
             // Animacion del reloj cuando quedan 5 segundos
-            if (tiempoRestante == 6 && !animacionReloPuesta)
+            if (tiempoRestante == 6 && !animacionRelojPuesta)
             {
-                animacionReloPuesta = true;
+                animacionRelojPuesta = true;
                 
                 if (generalVars.sonidoOn)
                     sndReloj05Segs.Play ();
@@ -138,9 +138,9 @@ public class LoadLevel : MonoBehaviour
         txtTiempo.Commit ();
     }
 
-    public void PonerTiempoEnPausa(bool pausa)
+    public void PonerTiempoEnMarcha(bool enMarcha)
     {
-        if (pausa == false)
+        if (enMarcha == false)
         {    
             tiempoPausado = true;
         }

@@ -276,7 +276,7 @@ public class Menu : MonoBehaviour
 						//Guardar el fondo elegido
 						PlayerPrefs.SetString("Background",generalVars.backgroundGuardado);
 						
-						//Guardar los fondos pequeb1os
+						//Guardar los fondos pequeños
 						string guardarFondos = string.Empty;
 						
 						for(int i=0;i<cuantosFondos;i++)
