@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Scripted tutorial driven by a phase counter; each click on the forward button runs the next
-/// phase coroutine, and phase 6 returns to the menu.
+/// Scripted tutorial driven by a phase counter; each tap while the forward button shows runs the
+/// next phase coroutine, and phase 6 returns to the menu.
 /// </summary>
 public class Tutorial : MonoBehaviour {
 	
